@@ -533,7 +533,7 @@ namespace LabelExporter
         {
             // Printing sends the stored BAS bytes unchanged; every other type builds the startup
             // files first and then packs them behind the 512-byte header.
-            if (this.Param.Type == ProcType.PrintLabel) return MakePrintCommand();
+            if (this.Param.Type == ProcType.TestPrint) return MakePrintCommand();
             MakeStartupCommand();
             return MakeConfigFile();
         }

@@ -111,14 +111,14 @@ namespace LabelExporter {
             // through the out parameter and is disposed separately below.
             using (var image = MakeImageAndDesign(out thumb, out printableArea))
             {
-                if (param.Type != OutputType.Normal)
+                if (param.Type != ProcType.TestPrint)
                 {
                     ret.Add(FileType.TBG, MakeTemplateCommand(image));
                 }
             }
             if (thumb != null)
             {
-                if (param.Type != OutputType.Normal)
+                if (param.Type != ProcType.TestPrint)
                 {
                     ret.Add(FileType.PRV, MakePreviewCommand(thumb));
                 }
@@ -325,7 +325,7 @@ namespace LabelExporter {
             drawing.DpiX = oldDpiX;
             drawing.DpiY = oldDpiY;
             drawing.IsPrinting = isPrinting;
-            if (param.Type == OutputType.Normal)
+            if (param.Type == ProcType.TestPrint)
             {
                 var settings = Quadetix.LayoutUtilities.Common.UserSettings.Label.CommandSettings;
                 var rotation = page.Landscape ? 4 : 1;
@@ -540,7 +540,7 @@ namespace LabelExporter {
         {
             if (index > 0)
             {
-                if (param.Type != OutputType.Normal)
+                if (param.Type != ProcType.TestPrint)
                 {
                     text = string.Format(LabelCommand.MERGE_FORMAT_DATA, index);
                 }

@@ -1,0 +1,105 @@
+using System;
+using System.Drawing.Printing;
+using GrapeSystems.Core.Common;
+using Quadetix.LayoutUtilities.Common.Documents;
+
+namespace Quadetix.LayoutUtilities.Common.Printing
+{
+    /// <summary>
+    /// Prints layout documents. In label mode one page, PageIndex, is a print job.
+    /// </summary>
+    public class PrintManager : IDisposable
+    {
+        private static PrinterSettings current;
+        private readonly bool isLabelPrinter;
+
+        public PrinterSettings PrinterSettings { get; private set; }
+        public int PageIndex { get; set; }
+
+        public PrintManager() : this(UserSettings.Editor.IsLabelPrinter) { }
+
+        public PrintManager(bool isLabelPrinter)
+        {
+            this.isLabelPrinter = isLabelPrinter;
+            PrinterSettings = new PrinterSettings();
+            current = PrinterSettings;
+        }
+
+        /// <summary>
+        /// An installed printer whose name carries QUADETIX.
+        /// </summary>
+        public static bool IsQuadetixPrinter(string printerName)
+        {
+            if (string.IsNullOrEmpty(printerName) || printerName.IndexOf("QUADETIX", StringComparison.OrdinalIgnoreCase) < 0)
+            {
+                return false;
+            }
+            foreach (string installed in PrinterSettings.InstalledPrinters)
+            {
+                if (installed == printerName)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// The printable area of the current printer's paper, as fed (not turned for landscape),
+        /// in the drawing's output unit: the paper less the hard margins.
+        /// </summary>
+        public static RectD OutputPrintableArea
+        {
+            get
+            {
+                PageSettings page = current.DefaultPageSettings;
+                double perInch = Drawing.Instance.OutputUnit == UnitType.Inch ? 1.0 : 25.4;
+                Func<double, double> convert = hundredths => UnitTypeConverter.ToValue(perInch, UnitType.Inch, hundredths / 100.0);
+                return new RectD(convert(page.HardMarginX), convert(page.HardMarginY),
+                    convert(page.PaperSize.Width - 2 * page.HardMarginX), convert(page.PaperSize.Height - 2 * page.HardMarginY));
+            }
+        }
+
+        /// <summary>
+        /// Takes the document's printer when it is installed, its paper (by name, else by size)
+        /// and the first page's orientation.
+        /// </summary>
+        public void SetPrinterSetting(Document doc)
+        {
+            foreach (string installed in PrinterSettings.InstalledPrinters)
+            {
+                if (installed == doc.PrinterName)
+                {
+                    PrinterSettings.PrinterName = installed;
+                }
+            }
+            int width = (int)Math.Round(UnitTypeConverter.ToValue(100.0, doc.Paper.Unit, doc.Paper.Width));
+            int height = (int)Math.Round(UnitTypeConverter.ToValue(100.0, doc.Paper.Unit, doc.Paper.Height));
+            PaperSize bySize = null;
+            foreach (PaperSize size in PrinterSettings.PaperSizes)
+            {
+                if (size.PaperName == doc.Paper.ProductName)
+                {
+                    bySize = size;
+                    break;
+                }
+                if (bySize == null && size.Width == width && size.Height == height)
+                {
+                    bySize = size;
+                }
+            }
+            if (bySize != null)
+            {
+                PrinterSettings.DefaultPageSettings.PaperSize = bySize;
+            }
+            if (doc.Pages.Count > 0)
+            {
+                PrinterSettings.DefaultPageSettings.Landscape = doc.Pages[0].Landscape;
+            }
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}
