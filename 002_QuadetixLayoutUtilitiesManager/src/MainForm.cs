@@ -790,8 +790,17 @@ namespace Quadetix.LayoutUtilities.Manager
 					watcher.Renamed += new RenamedEventHandler(this.FileSystemWatcher_Renamed);
 					watcher.EnableRaisingEvents = true;
 					watcher.IncludeSubdirectories = true;
-					this.driveWatcher.Add(watcher);
-					watcher.EndInit();
+					try
+					{
+						watcher.EndInit();
+						this.driveWatcher.Add(watcher);
+					}
+					catch (Exception ex)
+					{
+						// A drive whose watcher cannot start is skipped; Mono cannot watch all of "/".
+						Quadetix.LayoutUtilities.Common.Trace.Customize.TraceData(TraceEventType.Warning, 0, ex);
+						watcher.Dispose();
+					}
 				}
 			}
 		}
@@ -1988,10 +1997,8 @@ namespace Quadetix.LayoutUtilities.Manager
 								// This checks that the new name ends with a known extension,
 								// ignoring case. LastIndexOf finds the last occurrence, so a name
 								// with the extension both inside and at the end still matches. A
-								// label shorter than the extension gives -1 on both sides only
-								// when it is exactly one character shorter, and that case counts
-								// as a match.
-								if ((e.Label.ToUpper()).LastIndexOf((extension).ToUpper()) == e.Label.Length - extension.Length)
+								// label shorter than the extension never matches.
+								if (e.Label.Length >= extension.Length && (e.Label.ToUpper()).LastIndexOf((extension).ToUpper()) == e.Label.Length - extension.Length)
 								{
 									extensionExist = true;
 									break;

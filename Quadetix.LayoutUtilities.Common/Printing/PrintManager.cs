@@ -1,5 +1,7 @@
 using System;
+using System.Drawing;
 using System.Drawing.Printing;
+using System.Windows.Forms;
 using GrapeSystems.Core.Common;
 using Quadetix.LayoutUtilities.Common.Documents;
 
@@ -96,6 +98,60 @@ namespace Quadetix.LayoutUtilities.Common.Printing
             {
                 PrinterSettings.DefaultPageSettings.Landscape = doc.Pages[0].Landscape;
             }
+        }
+
+        public void DoPrint(string path)
+        {
+            using (PrintDocument document = MakePrintDocument(path))
+            {
+                document?.Print();
+            }
+        }
+
+        public void DoPrintPreview(string path)
+        {
+            using (PrintDocument document = MakePrintDocument(path))
+            using (var dialog = new PrintPreviewDialog())
+            {
+                if (document == null)
+                {
+                    return;
+                }
+                dialog.Document = document;
+                dialog.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// A print document of the layout's pages (in label mode only PageIndex), each drawn at the
+        /// printer's resolution; null when the file cannot be read.
+        /// </summary>
+        private PrintDocument MakePrintDocument(string path)
+        {
+            Document doc = Files.LoadDocumentFile(path);
+            if (doc == null)
+            {
+                return null;
+            }
+            SetPrinterSetting(doc);
+            int first = isLabelPrinter ? Math.Max(0, Math.Min(PageIndex, doc.Pages.Count - 1)) : 0;
+            int last = isLabelPrinter ? first : doc.Pages.Count - 1;
+            int next = first;
+            var document = new PrintDocument { PrinterSettings = PrinterSettings, DocumentName = System.IO.Path.GetFileName(path) };
+            document.BeginPrint += (sender, e) => next = first;
+            document.QueryPageSettings += (sender, e) => e.PageSettings.Landscape = doc.Pages[next].Landscape;
+            document.PrintPage += (sender, e) =>
+            {
+                Page page = doc.Pages[next];
+                int dpi = Math.Max(PrinterSettings.DefaultPageSettings.PrinterResolution.X, 96);
+                using (Bitmap image = Files.RenderPage(page, doc.SaveUnit, dpi))
+                {
+                    e.Graphics.DrawImage(image, 0, 0, image.Width * 100f / dpi, image.Height * 100f / dpi);
+                }
+                e.HasMorePages = ++next <= last;
+            };
+            document.EndPrint += (sender, e) => doc.Dispose();
+            return document;
         }
 
         public void Dispose()
