@@ -150,5 +150,172 @@ namespace Tests
                 Assert.False(Directory.Exists(Path.Combine(w.Root, "sub")));
             }
         }
+
+        private static string[] Files(string folder)
+        {
+            return Directory.GetFileSystemEntries(folder).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal).ToArray();
+        }
+
+        private static void Open(ManagerWindow w, string name)
+        {
+            w.Select(name);
+            w.Call(w.List, "OnDoubleClick", EventArgs.Empty);
+        }
+
+        [Fact]
+        public void FileOperations_CutCopyPasteDeleteAndCopyToFolder()
+        {
+            using (var w = new ManagerWindow())
+            {
+                string sub = Path.Combine(w.Root, "sub");
+                w.Select("b.cla");
+                w.Enter("sortListView1");
+                w.Click("menuEditCut");
+                w.Select("a.clf");
+                w.Click("menuEditCopy");
+                Open(w, "sub");
+                w.Enter("sortListView1");
+                w.Click("menuEditPaste");
+                Assert.Equal(new[] { "a.clf" }, Files(sub));
+                Assert.Contains("a.clf", Files(w.Root));
+
+                w.ClickTool("toolGoToParent");
+                w.Select("b.cla");
+                w.Enter("sortListView1");
+                w.Click("menuEditCut");
+                Open(w, "sub");
+                w.Enter("sortListView1");
+                w.Click("menuEditPaste");
+                Assert.Equal(new[] { "a.clf", "b.cla" }, Files(sub));
+                Assert.DoesNotContain("b.cla", Files(w.Root));
+
+                w.Select("b.cla");
+                w.Enter("sortListView1");
+                w.Click("menuFileDelete");
+                Assert.Equal(new[] { "a.clf" }, Files(sub));
+                string trash = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "Trash", "info");
+                Assert.Contains(Directory.GetFiles(trash, "*.trashinfo"), f => File.ReadAllText(f).Contains("Path=" + Path.Combine(sub, "b.cla")));
+
+                w.Select("a.clf");
+                w.Enter("sortListView1");
+                w.Click("menuEditCopyToFolder");
+                Assert.EndsWith("Browse For Folder", w.Dialogs.Single());
+                Assert.Equal(new[] { "a - Copy.clf", "a.clf" }, Files(sub));
+                w.Pump(1500);
+                Assert.Equal(new[] { "a - Copy.clf", "a.clf" }, w.Names().OrderBy(n => n, StringComparer.Ordinal));
+            }
+        }
+
+        [Fact]
+        public void DragAndDrop_ListItemsOntoATreeFolderMoveThem()
+        {
+            using (var w = new ManagerWindow())
+            {
+                var items = new System.Collections.Generic.List<ListViewItem>();
+                Point target = Point.Empty;
+                ManagerWindow.Ui(() =>
+                {
+                    items.Add(w.List.Items.Cast<ListViewItem>().Single(i => i.Text == "a.clf"));
+                    TreeNode sub = Tree(w).NodeFromName(Tree(w).SelectedNode, "sub");
+                    Tree(w).SelectedNode.Expand();
+                    target = Tree(w).PointToScreen(new Point(sub.Bounds.X + 2, sub.Bounds.Y + 2));
+                });
+                w.Call(Tree(w), "OnDragDrop", new DragEventArgs(new DataObject(items), 0, target.X, target.Y, DragDropEffects.All, DragDropEffects.Move));
+                Assert.Equal(new[] { "a.clf" }, Files(Path.Combine(w.Root, "sub")));
+                Assert.Equal(new[] { "sub", "b.cla" }, w.Names());
+            }
+        }
+
+        [Fact]
+        public void Bookmarks_AddSelectRenameRemoveAndKeep()
+        {
+            using (var w = new ManagerWindow())
+            {
+                TreeView marks = w.Get<TreeView>("treeViewBookmark");
+                Func<string[]> names = () => { string[] n = null; ManagerWindow.Ui(() => n = marks.Nodes[0].Nodes.Cast<TreeNode>().Select(t => t.Text).ToArray()); return n; };
+                Action<string> select = name => ManagerWindow.Ui(() => marks.SelectedNode = marks.Nodes[0].Nodes.Cast<TreeNode>().Single(t => t.Text == name));
+                string other = Path.Combine(w.Root, "other", "sub");
+                Directory.CreateDirectory(other);
+                foreach (string folder in new[] { Path.Combine(w.Root, "sub"), other })
+                {
+                    ManagerWindow.Ui(() => Tree(w).SelectNodeFromFolderPath(folder));
+                    w.Enter("treeViewExplorer");
+                    w.Click("menuBookmarkAdd");
+                }
+                Assert.Equal(new[] { "sub", "sub (1)" }, names());
+
+                ManagerWindow.Ui(() => Tree(w).SelectNodeFromFolderPath(w.Root));
+                select("sub");
+                w.Pump();
+                Assert.Equal(Path.Combine(w.Root, "sub"), Tree(w).ChangeRealPath());
+
+                Directory.Delete(other);
+                select("sub (1)");
+                w.Pump();
+                Assert.StartsWith("MessageBoxForm", w.Dialogs.Single());
+                ManagerWindow.Ui(() => Assert.Equal(1, marks.Nodes[0].Nodes[1].ImageIndex));
+
+                TreeNode first = null;
+                ManagerWindow.Ui(() => first = marks.Nodes[0].Nodes[0]);
+                w.Call(marks, "OnAfterLabelEdit", new NodeLabelEditEventArgs(first, "Mine"));
+                select("sub (1)");
+                w.Pump();
+                w.Click("menuBookmarkRemove");
+                Assert.Equal(new[] { "Mine" }, names());
+
+                w.Close();
+                w.Open();
+                marks = w.Get<TreeView>("treeViewBookmark");
+                Assert.Equal(new[] { "Mine" }, names());
+            }
+        }
+
+        [Fact]
+        public void Bookmarks_StopAtTheMaximum()
+        {
+            var saved = new ManagerSettings();
+            for (int i = 0; i < ManagerSettings.BookmarkPathsMaximum; i++) saved.BookmarkPaths.Add("m" + i, "/");
+            using (var w = new ManagerWindow(manager: saved))
+            {
+                w.Enter("treeViewExplorer");
+                w.Call(null, "OnBookmarkAdd");
+                ManagerWindow.Ui(() => Assert.Equal(ManagerSettings.BookmarkPathsMaximum, w.Get<TreeView>("treeViewBookmark").Nodes[0].Nodes.Count));
+                ManagerWindow.Ui(() => Assert.False(w.Get<ToolStripMenuItem>("menuBookmarkAdd").Enabled));
+            }
+        }
+
+        [Fact]
+        public void RecentFiles_ShowTheEditorsRecentFiles()
+        {
+            using (var w = new ManagerWindow())
+            {
+                w.Enter("treeViewRecentFiles");
+                Assert.Equal(new[] { "a.clf" }, w.Names());
+                ManagerWindow.Ui(() => Assert.Null(w.List.Tag));
+            }
+        }
+
+        [Fact]
+        public void ViewAboutAndExit_TogglesAreKeptAcrossRestarts()
+        {
+            using (var w = new ManagerWindow())
+            {
+                w.Click("menuViewToolBar");
+                w.Click("menuViewStatusBar");
+                w.Click("menuHelpAbout");
+                Assert.StartsWith("AboutBox", w.Dialogs.Single());
+                w.Click("menuFileExit");
+                Assert.True(w.Form.IsDisposed);
+                Assert.Contains("\"ToolbarVisible\": false", File.ReadAllText(UserSettings.ManagerFile));
+
+                w.Open();
+                ManagerWindow.Ui(() =>
+                {
+                    Assert.False(w.Get<ToolStrip>("toolStrip1").Visible);
+                    Assert.False(w.Get<StatusStrip>("statusStrip1").Visible);
+                    Assert.False(w.Get<ToolStripMenuItem>("menuViewToolBar").Checked);
+                });
+            }
+        }
     }
 }

@@ -48,6 +48,10 @@ namespace Tests
         /// </summary>
         public readonly List<string> Dialogs = new List<string>();
         private DialogResult answer = DialogResult.OK;
+        /// <summary>
+        /// Called with each dialog before Answer closes it.
+        /// </summary>
+        public Action<Form> OnDialog;
 
         public ManagerWindow(bool labelPrinter = false, ManagerSettings manager = null, bool keepFolder = false)
         {
@@ -88,6 +92,7 @@ namespace Tests
                 if (f != Form && f.Modal && f.Visible)
                 {
                     Dialogs.Add(f.GetType().Name + ": " + f.Text);
+                    OnDialog?.Invoke(f);
                     f.DialogResult = answer;
                     f.Close();
                     return;
