@@ -317,5 +317,64 @@ namespace Tests
                 });
             }
         }
+
+        /// <summary>
+        /// The labels of a job that CUPS's label driver made: each is a graphic stored by ~DG and
+        /// printed by ^XG; its size in dots, then its data.
+        /// </summary>
+        private static string[] Labels(byte[] job)
+        {
+            string zpl = System.Text.Encoding.ASCII.GetString(job);
+            var labels = System.Text.RegularExpressions.Regex.Matches(zpl, @"~DGR:CUPS.GRF,(\d+),(\d+),([^\^]*)")
+                .Cast<System.Text.RegularExpressions.Match>()
+                .Select(m => int.Parse(m.Groups[2].Value) * 8 + "x" + int.Parse(m.Groups[1].Value) / int.Parse(m.Groups[2].Value) + " " + m.Groups[3].Value).ToArray();
+            Assert.Equal(labels.Length, System.Text.RegularExpressions.Regex.Matches(zpl, @"\^XG").Count);
+            return labels;
+        }
+
+        private static string[] PrintExample(bool labelPrinter, string item, int page)
+        {
+            using (var w = new ManagerWindow(labelPrinter: labelPrinter))
+            {
+                w.Select("a.clf");
+                w.Call(w.Get<System.Collections.Generic.List<PictureBox>>("pictureBox_thumbnales")[page], "OnClick", EventArgs.Empty);
+                string[] before = Exporter.Jobs();
+                w.Click(item);
+                return Labels(Exporter.WaitForJob(before));
+            }
+        }
+
+        [Fact]
+        public void Print_SendsOneLabelPerPageAndInLabelModeTheMarkedPage()
+        {
+            string[] all = PrintExample(false, "menuFilePrint", 1);
+            Assert.Equal(2, all.Length);
+            Assert.All(all, label => Assert.StartsWith("816x609 ", label));
+            Assert.NotEqual(all[0], all[1]);
+            string[] marked = PrintExample(true, "menuFilePrint", 1);
+            Assert.StartsWith("816x609 ", marked.Single());
+            Assert.NotEqual(all[0], marked[0]);
+        }
+
+        [Fact]
+        public void PrintPreview_ShowsThePagesInADialog()
+        {
+            using (var w = new ManagerWindow())
+            {
+                int pages = 0;
+                w.OnDialog = dialog =>
+                {
+                    var document = ((PrintPreviewDialog)dialog).Document;
+                    var preview = new System.Drawing.Printing.PreviewPrintController();
+                    document.PrintController = preview;
+                    document.Print();
+                    pages = preview.GetPreviewPageInfo().Length;
+                };
+                w.Select("a.clf");
+                w.Click("menuFilePrintPreview");
+                Assert.StartsWith("PrintPreviewDialog", w.Dialogs.Single());
+                Assert.Equal(2, pages);
+            }
+        }
     }
 }

@@ -204,6 +204,7 @@ namespace Tests
         public void Dispose()
         {
             Ui(() => { if (!Form.IsDisposed) { Form.Close(); Form.Dispose(); } });
+            Directory.Delete(Root, true);
         }
     }
 }

@@ -63,8 +63,8 @@ namespace Quadetix.LayoutUtilities.Common.Printing
         }
 
         /// <summary>
-        /// Takes the document's printer when it is installed, its paper (by name, else by size)
-        /// and the first page's orientation.
+        /// Takes the document's printer when it is installed and its paper (by name, else by
+        /// size); each page's orientation is applied as it is drawn.
         /// </summary>
         public void SetPrinterSetting(Document doc)
         {
@@ -94,10 +94,6 @@ namespace Quadetix.LayoutUtilities.Common.Printing
             {
                 PrinterSettings.DefaultPageSettings.PaperSize = bySize;
             }
-            if (doc.Pages.Count > 0)
-            {
-                PrinterSettings.DefaultPageSettings.Landscape = doc.Pages[0].Landscape;
-            }
         }
 
         public void DoPrint(string path)
@@ -124,7 +120,7 @@ namespace Quadetix.LayoutUtilities.Common.Printing
 
         /// <summary>
         /// A print document of the layout's pages (in label mode only PageIndex), each drawn at the
-        /// printer's resolution; null when the file cannot be read.
+        /// printer's resolution on the paper as it is fed; null when the file cannot be read.
         /// </summary>
         private PrintDocument MakePrintDocument(string path)
         {
@@ -139,13 +135,20 @@ namespace Quadetix.LayoutUtilities.Common.Printing
             int next = first;
             var document = new PrintDocument { PrinterSettings = PrinterSettings, DocumentName = System.IO.Path.GetFileName(path) };
             document.BeginPrint += (sender, e) => next = first;
-            document.QueryPageSettings += (sender, e) => e.PageSettings.Landscape = doc.Pages[next].Landscape;
+            document.DefaultPageSettings.PaperSize = PrinterSettings.DefaultPageSettings.PaperSize;
             document.PrintPage += (sender, e) =>
             {
                 Page page = doc.Pages[next];
-                int dpi = Math.Max(PrinterSettings.DefaultPageSettings.PrinterResolution.X, 96);
+                int dpi, dpiY;
+                Win32spool.GetPrinterResolution(PrinterSettings, out dpi, out dpiY);
+                dpi = Math.Max(dpi, 96);
                 using (Bitmap image = Files.RenderPage(page, doc.SaveUnit, dpi))
                 {
+                    if (page.Landscape)
+                    {
+                        // turned back to the paper as it is fed, as the exporter stores it (R270)
+                        image.RotateFlip(RotateFlipType.Rotate270FlipNone);
+                    }
                     e.Graphics.DrawImage(image, 0, 0, image.Width * 100f / dpi, image.Height * 100f / dpi);
                 }
                 e.HasMorePages = ++next <= last;

@@ -25,9 +25,24 @@ namespace Quadetix.LayoutUtilities.Common.Printing
             }
         }
 
+        /// <summary>
+        /// The default resolution in dots per inch. Once Windows Forms is loaded Mono reports it as
+        /// a kind (Medium); then the printer's first resolution in dots, its default, is taken.
+        /// </summary>
         public static void GetPrinterResolution(PrinterSettings settings, out int x, out int y)
         {
             PrinterResolution resolution = settings.DefaultPageSettings.PrinterResolution;
+            if (resolution.Kind != PrinterResolutionKind.Custom)
+            {
+                foreach (PrinterResolution r in settings.PrinterResolutions)
+                {
+                    if (r.Kind == PrinterResolutionKind.Custom)
+                    {
+                        resolution = r;
+                        break;
+                    }
+                }
+            }
             x = resolution.X;
             y = resolution.Y;
         }
