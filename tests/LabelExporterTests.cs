@@ -49,8 +49,9 @@ namespace Tests
 
         private static byte[] Export(params string[] args)
         {
-            var run = Exporter.Run(new[] { "/type:2", "/out:" + "LABEL.PRN" }.Concat(args).ToArray());
+            var run = Exporter.Run(new[] { "/type:2", "/out:LABEL.PRN" }.Concat(args).ToArray());
             Assert.True(run.ExitCode == 0, run.Log);
+            Assert.Null(run.Log);
             return File.ReadAllBytes(Path.Combine(run.TempDir, "LABEL.PRN"));
         }
 
@@ -84,10 +85,7 @@ namespace Tests
         [Fact]
         public void SaveFile_WritesHeaderAndPaddedFiles()
         {
-            var run = Exporter.Run("/type:2", "/in:" + Clf, "/out:LABEL.PRN", "/setting:" + Settings);
-            Assert.Equal(0, run.ExitCode);
-            Assert.Null(run.Log);
-            byte[] package = File.ReadAllBytes(Path.Combine(run.TempDir, "LABEL.PRN"));
+            byte[] package = Export("/in:" + Clf, "/setting:" + Settings);
 
             Assert.Equal("BCFPAC", Ascii(package, 0, 8));
             Assert.Equal("0000001", Ascii(package, 8, 8));

@@ -100,7 +100,10 @@ namespace Quadetix.LayoutUtilities.Common.Parts
                 return;
             }
             var drawing = Drawing.Instance;
-            drawing.BeginDraw(g, Unit, RenderMatrix, Opacity);
+            using (Matrix matrix = RenderMatrix)
+            {
+                drawing.BeginDraw(g, Unit, matrix, Opacity);
+            }
             try
             {
                 RectD r = Drawing.ToOutputUnit(Unit, Bounds);

@@ -88,35 +88,39 @@ namespace GrapeSystems.Library.Controls
                 {
                     return (a.Length == 0 ? 0 : 1) - (b.Length == 0 ? 0 : 1);
                 }
+                int? result = null;
                 if (mode == ComparerMode.Integer)
                 {
-                    long numberA, numberB;
-                    bool isA = LeadingNumber(a, out numberA);
-                    bool isB = LeadingNumber(b, out numberB);
-                    if (isA && isB)
-                    {
-                        return numberA.CompareTo(numberB);
-                    }
-                    if (isA != isB)
-                    {
-                        return isA ? 1 : -1;
-                    }
+                    result = CompareParsed<long>(a, b, LeadingNumber);
                 }
                 else if (mode == ComparerMode.DateTime)
                 {
-                    DateTime dateA, dateB;
-                    bool isA = ParseDate(a, out dateA);
-                    bool isB = ParseDate(b, out dateB);
-                    if (isA && isB)
-                    {
-                        return dateA.CompareTo(dateB);
-                    }
-                    if (isA != isB)
-                    {
-                        return isA ? 1 : -1;
-                    }
+                    result = CompareParsed<DateTime>(a, b, ParseDate);
+                }
+                if (result.HasValue)
+                {
+                    return result.Value;
                 }
                 return string.Compare(a, b, StringComparison.CurrentCultureIgnoreCase);
+            }
+
+            private delegate bool Parser<T>(string text, out T value);
+
+            // Both parsed: their order; one parsed: it comes after; neither: null.
+            private static int? CompareParsed<T>(string a, string b, Parser<T> parse) where T : IComparable<T>
+            {
+                T valueA, valueB;
+                bool isA = parse(a, out valueA);
+                bool isB = parse(b, out valueB);
+                if (isA && isB)
+                {
+                    return valueA.CompareTo(valueB);
+                }
+                if (isA != isB)
+                {
+                    return isA ? 1 : -1;
+                }
+                return null;
             }
 
             private static bool LeadingNumber(string text, out long number)

@@ -78,18 +78,17 @@ namespace GrapeSystems.Library.Controls
                         {
                             itemResult = ErrorFailed;
                         }
-                        else if (File.Exists(target) || Directory.Exists(target))
-                        {
-                            if (!renameOnCollision)
-                            {
-                                op.fAnyOperationsAborted = 1;
-                                continue;
-                            }
-                            target = FreeName(target, " - Copy", " - Copy ({0})");
-                            itemResult = (op.wFunc == FO_MOVE) ? MovePath(source, target) : CopyPath(source, target);
-                        }
                         else
                         {
+                            if (File.Exists(target) || Directory.Exists(target))
+                            {
+                                if (!renameOnCollision)
+                                {
+                                    op.fAnyOperationsAborted = 1;
+                                    continue;
+                                }
+                                target = FreeName(target, " - Copy", " - Copy ({0})");
+                            }
                             itemResult = (op.wFunc == FO_MOVE) ? MovePath(source, target) : CopyPath(source, target);
                         }
                     }
