@@ -166,6 +166,22 @@ namespace Tests
         }
 
         [Fact]
+        public void InchLayout_IsMeasuredInItsOwnUnitUnderTheDefaultEditingUnit()
+        {
+            string clf = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".clf");
+            File.WriteAllText(clf, "<LayoutDocument Unit=\"Inch\" Printer=\"QUADETIX_Label\"><Paper Name=\"2.00x1.00&quot;\" Unit=\"Inch\" Width=\"2\" Height=\"1\" /><Page Width=\"2\" Length=\"1\">"
+                + "<Element ElementType=\"Text\" LabelFontType=\"Printer\" DefaultText=\"INCH\" X=\"0.1\" Y=\"0.05\" Width=\"1\" Height=\"0.2\" />"
+                + "<Element ElementType=\"BarCode\" CodeType=\"Code39\" DefaultText=\"123\" CellPitch=\"0.01\" QuietZone=\"10\" BarHeight=\"0.3\" X=\"0.1\" Y=\"0.5\" Width=\"1.2\" Height=\"0.4\" /></Page></LayoutDocument>");
+            byte[] package = Export("/in:" + clf);
+
+            // 2x1 inch at 203 dpi; the printer-font text is drawn into the bitmap, the barcode is a command.
+            string header = "\x02IBLABEL.TBG,1,0,0,20,406,203,10353\r";
+            Assert.StartsWith(header, Payload(package, "LABEL.TBG"));
+            Assert.Contains(package.Skip(Entries(package).Single(e => e.Item4 == "LABEL.TBG").Item2 + header.Length).Take(10353), b => b != 0);
+            Assert.Contains("\"BC1,200,100,101,2,2,300,0,", Payload(package, "LABEL.BAS"));
+        }
+
+        [Fact]
         public void Setting_TheNamedFileIsUsed()
         {
             string settings = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".json");

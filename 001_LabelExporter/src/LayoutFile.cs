@@ -83,6 +83,8 @@ namespace LabelExporter {
                     System.Console.WriteLine("パラメータ {0} で指定されたフレームがありません。", "/frame:");
                     return ret;
                 }
+                // The layout is drawn and measured in the document's own unit.
+                ((LabelDrawing)GrapeSystems.Core.Common.Drawing.Instance).SetOutputUnit(doc.SaveUnit);
                 try {
                     ret = new LabelCommand(param);
                     var layout = new LayoutFile(ret, doc);

@@ -148,7 +148,9 @@ namespace Quadetix.LayoutUtilities.Common.Parts
 
         private void DrawText(Graphics g, Drawing drawing, string text, double points, Brush brush, RectangleF rect)
         {
-            float em = (float)UnitTypeConverter.ToValue(drawing.OutputUnit == UnitType.Inch ? 1.0 : 25.4, UnitType.Inch, points / 72.0);
+            // libgdiplus draws no text at a font size below one world unit (an inch layout), so
+            // the text is drawn with the world unit scaled to points.
+            float perUnit = (float)UnitTypeConverter.ToValue(72.0, drawing.OutputUnit, 1.0);
             FontFamily family = FontFamily.GenericSansSerif;
             try
             {
@@ -158,10 +160,13 @@ namespace Quadetix.LayoutUtilities.Common.Parts
             {
                 // A font that is not installed is drawn in the default face.
             }
-            using (var font = new Font(family, Math.Max(em, 0.01f), GraphicsUnit.World))
+            GraphicsState state = g.Save();
+            g.ScaleTransform(1 / perUnit, 1 / perUnit);
+            using (var font = new Font(family, (float)Math.Max(points, 0.01), GraphicsUnit.World))
             {
-                g.DrawString(text ?? string.Empty, font, brush, rect);
+                g.DrawString(text ?? string.Empty, font, brush, new RectangleF(rect.X * perUnit, rect.Y * perUnit, rect.Width * perUnit, rect.Height * perUnit));
             }
+            g.Restore(state);
         }
     }
 }
