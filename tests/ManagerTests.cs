@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Quadetix.LayoutUtilities.Common;
 using Xunit;
@@ -223,6 +224,53 @@ namespace Tests
                 w.Call(Tree(w), "OnDragDrop", new DragEventArgs(new DataObject(items), 0, target.X, target.Y, DragDropEffects.All, DragDropEffects.Move));
                 Assert.Equal(new[] { "a.clf" }, Files(Path.Combine(w.Root, "sub")));
                 Assert.Equal(new[] { "sub", "b.cla" }, w.Names());
+            }
+        }
+
+        [Fact]
+        public void DragAndDrop_TheListTakesClicksAfterItsOwnDragIsDroppedOnTheTree()
+        {
+            using (var w = new ManagerWindow())
+            {
+                Control rows = null;
+                ListViewItem dragged = null;
+                Point down = Point.Empty, target = Point.Empty;
+                ManagerWindow.Ui(() =>
+                {
+                    rows = (Control)typeof(ListView).GetField("item_control", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(w.List);
+                    dragged = w.List.Items.Cast<ListViewItem>().Single(i => i.Text == "b.cla");
+                    Rectangle name = dragged.GetBounds(ItemBoundsPortion.Label);
+                    down = new Point(name.X + 4, name.Y + 4);
+                    TreeNode sub = Tree(w).NodeFromName(Tree(w).SelectedNode, "sub");
+                    Tree(w).SelectedNode.Expand();
+                    target = Tree(w).PointToScreen(new Point(sub.Bounds.X + 2, sub.Bounds.Y + 2));
+                });
+                w.Call(rows, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, down.X, down.Y, 0));
+                // The list's move starts its drag; inside it the items are dropped on the tree folder
+                // and the drag ends, as a mouse-up there would end it.
+                bool started = false;
+                w.List.MouseMove += (s, e) => started = started || w.Form.BeginInvoke((Action)(() =>
+                {
+                    var data = new DataObject(new System.Collections.Generic.List<ListViewItem> { dragged });
+                    typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Tree(w), new object[] { new DragEventArgs(data, 0, target.X, target.Y, DragDropEffects.All, DragDropEffects.Move) });
+                    object dnd = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Dnd", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                    dnd.GetType().GetField("tracking", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dnd, false);
+                })) != null;
+                w.Call(rows, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, down.X + 40, down.Y + 40, 0));
+                Assert.Equal(new[] { "b.cla" }, Files(Path.Combine(w.Root, "sub")));
+                Assert.Equal(new[] { "sub", "a.clf" }, w.Names());
+
+                // the next press on a row, beside its name, goes to that row
+                ListViewItem a = null;
+                Point beside = Point.Empty;
+                ManagerWindow.Ui(() =>
+                {
+                    a = w.List.Items[1];
+                    beside = new Point(a.Bounds.X + w.List.Columns[0].Width + 10, a.Bounds.Y + 4);
+                });
+                w.Call(rows, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, beside.X, beside.Y, 0));
+                w.Call(rows, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, beside.X, beside.Y, 0));
+                ManagerWindow.Ui(() => Assert.True(a.Focused));
             }
         }
 

@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace GrapeSystems.Library.Controls
@@ -31,6 +32,17 @@ namespace GrapeSystems.Library.Controls
             sorter.Column = e.Column;
             ListViewItemSorter = sorter;
             Sort();
+        }
+
+        /// <summary>
+        /// Mono's list lets the drag take the mouse-up, so the item pressed for it stays pressed and the
+        /// next click acts on it, even after the list is refilled; it is let go as a mouse-up would.
+        /// </summary>
+        protected override void OnItemDrag(ItemDragEventArgs e)
+        {
+            base.OnItemDrag(e);
+            object items = typeof(ListView).GetField("item_control", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(this);
+            items?.GetType().GetMethod("ResetMouseState", BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(items, null);
         }
 
         private class ItemComparer : IComparer
