@@ -6,10 +6,13 @@
 set -e
 JOBS_DIR="${1:-/tmp/quadetix-jobs}"
 mkdir -p "$JOBS_DIR"
-if ! pgrep -x cupsd >/dev/null; then
-    cupsd
-fi
-for i in $(seq 1 50); do lpstat -r 2>/dev/null | grep -q "is running" && break; sleep 0.2; done
+# Ask the scheduler itself, not pgrep: a cupsd that was killed may linger as a zombie, or still hold
+# its sockets while it goes down, so start one until the scheduler answers.
+for i in $(seq 1 50); do
+    lpstat -r 2>/dev/null | grep -q "is running" && break
+    cupsd || true
+    sleep 0.2
+done
 if ! lpstat -p QUADETIX_Label >/dev/null 2>&1; then
     lpadmin -p QUADETIX_Label -E -v socket://127.0.0.1:9100 -m drv:///sample.drv/zebra.ppd
 fi
