@@ -198,6 +198,20 @@ namespace Tests
             Assert.DoesNotContain("MediaHandling", bas);
         }
 
+        [Fact]
+        public void Quotes_InTheDescriptionAndTheTextAreJoinedInAsChr34()
+        {
+            string clf = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".clf");
+            File.WriteAllText(clf, "<LayoutDocument Printer=\"QUADETIX_Label\"><Paper Name=\"4.00x3.00&quot;\" Unit=\"Inch\" Width=\"4\" Height=\"3\" /><Page Width=\"101.6\" Length=\"76.2\">"
+                + "<Element ElementType=\"Text\" LabelFont=\"A\" DefaultText=\"12&quot; ruler\" X=\"1\" Y=\"1\" Width=\"30\" Height=\"5\" /></Page></LayoutDocument>");
+            string settings = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".json");
+            File.WriteAllText(settings, "{\"MergeSettings\":{\"Description\":\"12\\\" ruler\"}}");
+            string bas = Payload(Export("/in:" + clf, "/setting:" + settings), "LABEL.BAS");
+
+            Assert.Contains("0430 titleDescription$=\"12\"&CHR$(34)&\" ruler\"", bas);
+            Assert.Contains(",12\"&CHR$(34)&\" ruler\"&CR$", bas);
+        }
+
         [Theory]
         [InlineData(188, 0)]
         [InlineData(189, 254)]
@@ -220,12 +234,14 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(false, "352441C2,0000000012\nCBF43926,0000000000\n")]
-        [InlineData(true, "352441C2,0000000015\nCBF43926,0000000003\n")]
-        public void CsvIndex_HoldsSortedCrcsAndRecordOffsets(bool bom, string index)
+        [InlineData("123456789,x\nabc,def\n", false, "352441C2,0000000012\nCBF43926,0000000000\n")]
+        [InlineData("123456789,x\nabc,def\n", true, "352441C2,0000000015\nCBF43926,0000000003\n")]
+        [InlineData("a\nb\nc\n", false, "06B9DF6F,0000000004\n71BEEFF9,0000000002\nE8B7BE43,0000000000\n")]
+        [InlineData("ab,\nb,x\n", false, "71BEEFF9,0000000004\n9E83486D,0000000000\n")]
+        public void CsvIndex_HoldsSortedCrcsAndRecordOffsets(string records, bool bom, string index)
         {
             string csv = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
-            byte[] data = Encoding.ASCII.GetBytes("123456789,x\nabc,def\n");
+            byte[] data = Encoding.ASCII.GetBytes(records);
             File.WriteAllBytes(csv, bom ? new byte[] { 0xEF, 0xBB, 0xBF }.Concat(data).ToArray() : data);
             Assert.Equal(index, Text(CsvIndexing.MakeIndexStream(csv).ToArray()));
         }

@@ -79,8 +79,9 @@ namespace LabelExporter
                     }
 
                     // Moves past the first field to its comma, then past each further field and
-                    // one separator byte, so the next search starts after this record.
-                    searchIndex = IndexOf(readBuf, new byte[] { (byte)0x2c }, (dataIndex + searchCnt.Length));
+                    // one separator byte, so the next search starts after this record. A record of
+                    // one field has no comma of its own, so the search goes on from its end.
+                    searchIndex = (fields.Length > 1) ? IndexOf(readBuf, new byte[] { (byte)0x2c }, (dataIndex + searchCnt.Length)) : (dataIndex + searchCnt.Length);
                     for (int i = 1; i < fields.Length; i++)
                     {
                         searchCnt = Encoding.UTF8.GetBytes(fields[i]);
@@ -129,12 +130,17 @@ namespace LabelExporter
 
         /// <summary>
         /// Naive byte search. Returns the first position &gt;= startIndex where key matches fully,
-        /// or -1. A negative startIndex throws inside the try and also ends as -1.
+        /// or -1; an empty key, such as an empty field, matches at startIndex. A negative startIndex
+        /// throws inside the try and also ends as -1.
         /// </summary>
         private static int IndexOf(byte[] src, byte[] key, int startIndex)
         {
             try
             {
+                if (key.Length == 0)
+                {
+                    return startIndex;
+                }
                 int idx = 0;
                 bool found = false;
                 for (int i = startIndex; i < src.Length - key.Length + 1; i++)
@@ -1101,7 +1107,7 @@ namespace LabelExporter
             buf = string.Format("{0:0000} ' {1}", baseLineIndex + 2, "Title description.");
             sw.WriteLine(buf);
             baseLineIndex += addLineIndex;
-            buf = string.Format("{0:0000} titleDescription$=\"{1}\"", baseLineIndex, merge.Description);
+            buf = string.Format("{0:0000} titleDescription$=\"{1}\"", baseLineIndex, merge.Description.Replace("\"", "\"&CHR$(34)&\""));
             sw.WriteLine(buf);
 
             sw.Flush();
@@ -1230,8 +1236,8 @@ namespace LabelExporter
                 }
                 else
                 {
-                    // Plain text is quoted as it is; any double quote inside it is not escaped.
-                    AppendText(sb, "\"" + text + "\"");
+                    // Plain text is quoted; a double quote inside it is joined in as CHR$(34).
+                    AppendText(sb, "\"" + text.Replace("\"", "\"&CHR$(34)&\"") + "\"");
                 }
             }
         }

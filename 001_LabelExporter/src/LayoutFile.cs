@@ -595,7 +595,7 @@ namespace LabelExporter {
             else
             {
                 result.X = pt.X - printableArea.X;
-                result.Y = printableArea.Height - pt.Y;
+                result.Y = printableArea.Y + printableArea.Height - pt.Y;
             }
             return ConvertPoint(result);
         }
