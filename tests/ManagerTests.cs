@@ -70,6 +70,17 @@ namespace Tests
                 w.Call(w.List, "OnColumnClick", new ColumnClickEventArgs(0));
                 w.Call(w.List, "OnColumnClick", new ColumnClickEventArgs(0));
                 Assert.Equal(new[] { "sub", "b.cla", "a.clf" }, w.Names());
+                // After Back and Forward, Back from the next folder opened returns to the one Forward reached.
+                Directory.CreateDirectory(Path.Combine(w.Root, "sub", "inner"));
+                w.Select("sub");
+                w.Call(w.List, "OnDoubleClick", EventArgs.Empty);
+                w.ClickTool("toolNavBack");
+                w.ClickTool("toolNavForward");
+                w.Select("inner");
+                w.Call(w.List, "OnDoubleClick", EventArgs.Empty);
+                Assert.Equal(Path.Combine(w.Root, "sub", "inner"), Status(w));
+                w.ClickTool("toolNavBack");
+                Assert.Equal(Path.Combine(w.Root, "sub"), Status(w));
             }
         }
 

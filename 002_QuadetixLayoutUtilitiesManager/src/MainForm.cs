@@ -640,7 +640,7 @@ namespace Quadetix.LayoutUtilities.Manager
 				}
 
 				// Expand・Collapseコンテキストメニュー項目の切り替え
-				if (((TreeView)this.treeViewExplorer).SelectedNode.IsExpanded)
+				if (((TreeView)this.treeViewExplorer).SelectedNode != null && ((TreeView)this.treeViewExplorer).SelectedNode.IsExpanded)
 				{
 					menuExplorerExpand.Text = CollapseString;
 				}
@@ -1530,9 +1530,9 @@ namespace Quadetix.LayoutUtilities.Manager
 
 					isFolderMoveByUser = false;
 
-					// The current folder is pushed back onto BackList, so Back returns here after
-					// a Forward step.
-					BackList.Add(current);  //現在位置を戻る履歴に追加
+					// The folder moved to is pushed onto BackList as its new current entry, so Back
+					// returns to the folder that was current before the Forward step.
+					BackList.Add(foward);  //現在位置を戻る履歴に追加
 					toolNavBack.Enabled = true; //もし関数冒頭で無効にされた時にツールボタンなどを復活させる
 				}
 				catch
@@ -2331,6 +2331,8 @@ namespace Quadetix.LayoutUtilities.Manager
 			this.splitContainerHorz3.Panel1.Controls.Clear();
 			foreach (Control control in this.pictureBox_thumbnales)
 			{
+				// Each selection loads new thumbnail images, so the shown ones go with their boxes.
+				((PictureBox)control).Image?.Dispose();
 				control.Dispose();
 			}
 			this.pictureBox_thumbnales.Clear();
