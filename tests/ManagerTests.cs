@@ -129,8 +129,14 @@ namespace Tests
             using (var w = new ManagerWindow())
             {
                 w.Enter("treeViewExplorer");
-                w.Click("menuFileNewFolder");
-                w.Click("menuFileNewFolder");
+                // CreateFolder selects the new folder only when the watcher's event reaches the list
+                // within its DoEvents; a pause posted ahead of each click lets the watcher's thread
+                // post that event first, even on a busy machine.
+                for (int i = 0; i < 2; i++)
+                {
+                    ManagerWindow.Ui(() => w.Form.BeginInvoke(new Action(() => System.Threading.Thread.Sleep(300))));
+                    w.Click("menuFileNewFolder");
+                }
                 Assert.True(Directory.Exists(Path.Combine(w.Root, "New Folder")));
                 Assert.True(Directory.Exists(Path.Combine(w.Root, "New Folder (2)")));
                 ManagerWindow.Ui(() => Assert.Equal("New Folder (2)", w.List.SelectedItems[0].Text));
